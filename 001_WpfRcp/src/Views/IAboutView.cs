@@ -1,0 +1,16 @@
+using WpfRcp.Core.Views;
+using WpfRcp.Views.Presenters;
+
+namespace WpfRcp.Views
+{
+    public interface IAboutView : IView
+    {
+        AboutViewPresentationModel PresentationModel { get; set; }
+        
+        /// <summary>
+        /// Same names as WPF's rendered size, so a window satisfies these without extra code.
+        /// </summary>
+        double ActualHeight { get; }
+        double ActualWidth { get; }
+    }
+}

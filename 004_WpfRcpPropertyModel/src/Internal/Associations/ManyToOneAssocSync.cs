@@ -1,0 +1,120 @@
+#region
+
+using System;
+using System.Collections;
+
+#endregion
+
+namespace WpfRcp.PropertyModel.Internal.Associations
+{
+    /// <summary>
+    /// Keeps a one-to-many list containing the many-side object that points at it.
+    /// </summary>
+    internal static class ManyToOneAssocSync
+    {
+        /// <summary>
+        /// Only adds; manySide is never removed from any other list here.
+        /// </summary>
+        public static void ResynchronizeOneSide(PropertyContainer manySide, MetaProperty manyToOneProperty, MetaProperty oneToManyProperty,
+                                                PropertyContainer oneSide)
+        {
+            if(manySide.IsSynchronizing(manyToOneProperty))
+            {
+                return;
+            }
+
+            object temp;
+            IList oldOneList;
+
+            using(manySide.BlockSynchronizationReentrency(manyToOneProperty))
+            {
+                if(oneSide != null)
+                {
+                    if(!oneSide.IsSynchronizing(oneToManyProperty))
+                    {
+                        temp = oneSide.GetValue(oneToManyProperty);
+                        if(temp == null)
+                        {
+                            return;
+                        }
+
+                        oldOneList = temp as IList;
+                        if(oldOneList == null)
+                        {
+                            throw new ArgumentException("To use ManyToOne sychronization other property must be of type that implements IList");
+                        }
+                        if(!oldOneList.Contains(manySide))
+                        {
+                            oldOneList.Add(manySide);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Moves manySide from the old owner's list to the new one's. When both are the same
+        /// reference, the remove step is skipped and the add is a no-op.
+        /// </summary>
+        public static void UpdateOneSide(PropertyContainer manySide, MetaProperty manyToOneProperty, MetaProperty oneToManyProperty,
+                                         PropertyContainer oldOneSide, PropertyContainer newOneSide)
+        {
+            if(manySide.IsSynchronizing(manyToOneProperty))
+            {
+                return;
+            }
+
+            object temp;
+            IList oldOneList;
+            IList newOneList;
+
+            using(manySide.BlockSynchronizationReentrency(manyToOneProperty))
+            {
+                if(oldOneSide != null && !ReferenceEquals(oldOneSide, newOneSide))
+                {
+                    if(!oldOneSide.IsSynchronizing(oneToManyProperty))
+                    {
+                        temp = oldOneSide.GetValue(oneToManyProperty);
+                        if(temp == null)
+                        {
+                            // Returning here also skips adding to the new owner.
+                            return;
+                        }
+
+                        oldOneList = temp as IList;
+                        if(oldOneList == null)
+                        {
+                            throw new ArgumentException("To use ManyToOne sychronization other property must be of type that implements IList");
+                        }
+                        if(oldOneList.Contains(manySide))
+                        {
+                            oldOneList.Remove(manySide);
+                        }
+                    }
+                }
+
+                if(newOneSide != null)
+                {
+                    if(!newOneSide.IsSynchronizing(oneToManyProperty))
+                    {
+                        temp = newOneSide.GetValue(oneToManyProperty);
+                        if(temp == null)
+                        {
+                            return;
+                        }
+
+                        newOneList = temp as IList;
+                        if(newOneList == null)
+                        {
+                            throw new ArgumentException("To use ManyToOne sychronization other property must be of type that implements IList");
+                        }
+                        if(!newOneList.Contains(manySide))
+                        {
+                            newOneList.Add(manySide);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}
