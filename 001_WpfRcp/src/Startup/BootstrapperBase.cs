@@ -32,7 +32,7 @@ namespace WpfRcp.Startup
     using Microsoft.Practices.Composite.Modularity;
     using Microsoft.Practices.Composite.Presentation.Regions;
     using Microsoft.Practices.Composite.Regions;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Properties;
     using Services;
     using Services.Commands;

@@ -3,7 +3,7 @@ namespace WpfRcp.Core.Common {
     using Microsoft.Practices.Composite.Modularity;
     using Microsoft.Practices.Composite.Presentation.Events;
     using Microsoft.Practices.Composite.Regions;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Services;
     using WpfRcp.Core.Globals;
 

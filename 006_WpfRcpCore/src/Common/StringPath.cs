@@ -13,7 +13,7 @@ namespace WpfRcp.Core.Common
         /// Group 1 is the protocol, group 2 the first segment and group 4 each further segment.
         /// Group 3 is empty when there is only one segment.
         /// </summary>
-        static readonly Regex m_Regex = new Regex(@"^([a-zA-Z0-9]+)://([a-zA-Z0-9]+)(.([a-zA-Z0-9]+))*$");
+        static readonly Regex m_Regex = new Regex(@"^([a-zA-Z0-9]+)://([a-zA-Z0-9]+)(\.([a-zA-Z0-9]+))*$");
 
         readonly int m_PathSegments;
         readonly string m_Path;

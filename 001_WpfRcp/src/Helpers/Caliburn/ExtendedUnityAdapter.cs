@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Caliburn.Unity;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace WpfRcp.Helpers.Caliburn
 {

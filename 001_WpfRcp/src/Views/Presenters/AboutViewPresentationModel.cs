@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Windows.Threading;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 using WpfRcp.Core;
 using WpfRcp.Core.Globals;
 using WpfRcp.Core.Services;

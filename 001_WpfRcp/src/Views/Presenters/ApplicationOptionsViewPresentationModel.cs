@@ -1,7 +1,7 @@
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Presentation.Commands;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using WpfRcp.Core.Threading;
 using WpfRcp.Core.Views;
 using WpfRcp.Core.Views.Presenters;

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using WpfRcp.Core.Services;
 using WpfRcp.Core.Views;
 using WpfRcp.Controls;

@@ -1,7 +1,7 @@
 namespace WpfRcp.Core.Services.Commands {
     using System.Windows;
     using System.Windows.Controls;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     /// <summary>
     /// Attached properties that fill a ContextMenu from registered menu items when it loads.

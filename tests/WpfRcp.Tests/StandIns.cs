@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Practices.Composite.Regions;
+using WpfRcp.Core.Services;
+
+namespace WpfRcp.Tests
+{
+    // Stand-ins for what the WPF shell provides at run time.
+
+    /// <summary>A container facade over fixed instances.</summary>
+    public class FixedContainer : IContainerFacade
+    {
+        private readonly Dictionary<Type, object> m_Instances = new Dictionary<Type, object>();
+
+        public FixedContainer With<T>(T instance)
+        {
+            m_Instances[typeof(T)] = instance;
+            return this;
+        }
+
+        public void Register<TFrom, TTo>() where TTo : TFrom
+        {
+        }
+
+        public void Register<TFrom, TTo>(LifetimePolicy lifetimePolicy) where TTo : TFrom
+        {
+        }
+
+        public T Resolve<T>()
+        {
+            return (T)m_Instances[typeof(T)];
+        }
+    }
+
+    /// <summary>Records the views registered per region name.</summary>
+    public class RecordingRegionManager : IRegionManager
+    {
+        public readonly List<KeyValuePair<string, Func<object>>> Registered = new List<KeyValuePair<string, Func<object>>>();
+
+        public IRegionCollection Regions
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        public IRegionManager RegisterViewWithRegion(string regionName, Type viewType)
+        {
+            throw new NotSupportedException();
+        }
+
+        public IRegionManager RegisterViewWithRegion(string regionName, Func<object> getContentDelegate)
+        {
+            Registered.Add(new KeyValuePair<string, Func<object>>(regionName, getContentDelegate));
+            return this;
+        }
+    }
+}
