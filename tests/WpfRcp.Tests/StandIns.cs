@@ -54,3 +54,42 @@ namespace WpfRcp.Tests
         }
     }
 }
+
+namespace WpfRcp.Tests
+{
+    using System.ComponentModel;
+    using WpfRcp.Controls;
+    using WpfRcp.Core.Views;
+
+    /// <summary>A window-like view that records how it was shown.</summary>
+    public class StandInView : IView
+    {
+        public int Shown;
+        public int ClosedCount;
+        public object Owner;
+
+        public bool IsMaximized { get; set; }
+        public double Top { get; set; }
+        public double Left { get; set; }
+        public event EventHandler Closed;
+        public event CancelEventHandler Closing;
+        public void Show() { Shown++; }
+        public virtual bool? ShowDialog() { Shown++; return true; }
+
+        public void Close()
+        {
+            ClosedCount++;
+            if (Closing != null) Closing(this, new CancelEventArgs());
+            if (Closed != null) Closed(this, EventArgs.Empty);
+        }
+
+        public object ViewOwner { set { Owner = value; } }
+        public bool Focus() { return true; }
+    }
+
+    public class StandInShell : StandInView, IShell
+    {
+        public bool IsFullScreen { set { } }
+        public ITabMenuItem GetTabMenuItemInstance(string regionName) { return null; }
+    }
+}

@@ -18,7 +18,7 @@ namespace WpfRcp.Startup
             // constructor sets.
             m_BootstrapperBase = this.GetBootstrapper();
 
-            this.Resources.MergedDictionaries.Add(new Resources.Common());
+            this.Resources.MergedDictionaries.Add(new AvalonDockControls.Resources.Common());
         }
 
         protected override void OnStartup(StartupEventArgs e)

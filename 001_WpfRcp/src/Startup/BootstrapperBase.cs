@@ -22,7 +22,6 @@ namespace WpfRcp.Startup
     using Core.Services.Commands;
     using Core.Startup;
     using Core.Threading;
-    using Core.Threading.Job;
     using Core.Views;
     using Core.Views.Presenters;
     using MefContrib.Integration.Unity;
@@ -173,7 +172,7 @@ namespace WpfRcp.Startup
         /// </summary>
         protected override void RegisterViews()
         {
-            Container.Register<IShell, Shell>(LifetimePolicy.Singleton); 
+            Container.Register<IShell, AvalonDockControls.Views.AvalonDockShell>(LifetimePolicy.Singleton); 
             Container.Register<IMenuControl, MenuControl>(LifetimePolicy.Singleton);
             Container.Register<IApplicationOptionsView, ApplicationOptionsWindow>(LifetimePolicy.Singleton);
             Container.Register<ILogView, LogWindow>(LifetimePolicy.Singleton);

@@ -156,6 +156,48 @@ namespace WpfRcp.Tests.Core
         }
     }
 
+    public class InlineExecutor : WpfRcp.Core.Threading.IAsyncExecutor
+    {
+        public int Runs;
+
+        public void Execute(Action work)
+        {
+            Runs++;
+            work();
+        }
+    }
+
+    public class JobTests
+    {
+        [Fact]
+        public void JobsRunThroughTheConfiguredExecutorAndEndInTheirState()
+        {
+            var executor = new InlineExecutor();
+            WpfRcp.Core.Threading.JobConfigurator.SetExecutor(executor);
+            try
+            {
+                var done = new WpfRcp.Core.Threading.Job(state => { }, "done", new WpfRcp.Core.Threading.JobOptions(true, true));
+                done.RunAsync();
+                Assert.Equal(WpfRcp.Core.Threading.JobState.Completed, done.State);
+                Assert.Throws<InvalidOperationException>(() => done.RunAsync());
+
+                var failing = new WpfRcp.Core.Threading.Job(state => { throw new InvalidOperationException(); }, "failing", null);
+                failing.RunAsync();
+                Assert.Equal(WpfRcp.Core.Threading.JobState.Error, failing.State);
+
+                WpfRcp.Core.Threading.Job cancelled = null;
+                cancelled = new WpfRcp.Core.Threading.Job(state => cancelled.Cancel(), "cancelled", null);
+                cancelled.RunAsync();
+                Assert.Equal(WpfRcp.Core.Threading.JobState.Canceled, cancelled.State);
+                Assert.Equal(3, executor.Runs);
+            }
+            finally
+            {
+                WpfRcp.Core.Threading.JobConfigurator.SetExecutor(new WpfRcp.Core.Threading.DelegateBasedAsyncExecutor());
+            }
+        }
+    }
+
     public class StringPathTests
     {
         [Fact]

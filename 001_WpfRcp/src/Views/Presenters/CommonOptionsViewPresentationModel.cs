@@ -2,7 +2,6 @@ using System.Windows.Threading;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Events;
 using WpfRcp.Core;
-using WpfRcp.Core.Controls;
 using WpfRcp.Core.Globals;
 using WpfRcp.Core.Services;
 using WpfRcp.Core.Views;

@@ -34,7 +34,7 @@ namespace WpfRcp.Views.Presenters
 
             // Defaults used by the two-argument Show, which sets neither buttons nor icon: OK only
             // with the info icon.
-            SetupButtons(MessageBoxViewButtons.Ok);
+            SetupButtons(MessageBoxViewButtons.OK);
             View.SetImage(InfoIcon);
         }
 	#endregion
@@ -210,7 +210,7 @@ namespace WpfRcp.Views.Presenters
         {
             switch (buttons)
             {
-                case MessageBoxViewButtons.Ok:
+                case MessageBoxViewButtons.OK:
                     ButtonOkVisible = true;
                     ButtonNoVisible = false;
                     ButtonYesVisible = false;
@@ -218,7 +218,7 @@ namespace WpfRcp.Views.Presenters
                     m_Result = MessageBoxViewResult.None;
                     break;
 
-                case MessageBoxViewButtons.OkCancel:
+                case MessageBoxViewButtons.OKCancel:
                     ButtonOkVisible = true;
                     ButtonNoVisible = false;
                     ButtonYesVisible = false;
@@ -246,14 +246,14 @@ namespace WpfRcp.Views.Presenters
         }
 
         /// <summary>
-        /// A value not listed leaves the previous image in place; None maps to the accept icon, not
+        /// A value not listed leaves the previous image in place; Done maps to the accept icon, not
         /// to no image.
         /// </summary>
         private void SetupIcon(MessageBoxViewIcons icons)
         {
             switch (icons)
             {
-                case MessageBoxViewIcons.None:
+                case MessageBoxViewIcons.Done:
                     View.SetImage(AcceptIcon);
                     break;
 
@@ -285,7 +285,7 @@ namespace WpfRcp.Views.Presenters
         /// </summary>
         private void ExecuteOkCommand(object args)
         {
-            m_Result = MessageBoxViewResult.Ok;
+            m_Result = MessageBoxViewResult.OK;
             View.Close();
             m_Shell.Focus();
         }
