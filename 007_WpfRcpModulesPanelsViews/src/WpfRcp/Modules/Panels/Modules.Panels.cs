@@ -85,7 +85,7 @@ namespace WpfRcp.Modules.Panels
             viewItem.Visual = firstTabPresentationModel.View;
             viewItem.Name = Properties.Resources.Displaying;
             // Both panels dock on the left; the order of the Add calls decides their order there.
-            m_WorkbenchService.Add(viewItem, DockStyle.Left);
+            m_WorkbenchService.Add(viewItem, DockStyle.LeftPanel);
 
             
 
@@ -97,7 +97,7 @@ namespace WpfRcp.Modules.Panels
             ViewItem viewItem = new ViewItem();
             viewItem.Visual = secondTabPresentationModel.View;
             viewItem.Name = Properties.Resources.Saving;
-            m_WorkbenchService.Add(viewItem, DockStyle.Left);
+            m_WorkbenchService.Add(viewItem, DockStyle.LeftPanel);
             
 
         }
