@@ -31,8 +31,8 @@ namespace WpfRcp.Controls
         }
 
         /// <summary>
-        /// Full screen hides the frame and maximizes; leaving it shows a single border and
-        /// restores. The state before is not kept.
+        /// Full screen hides the frame and maximizes; leaving it shows a single border, unless the
+        /// window has no caption, and restores. The state before is not kept.
         /// </summary>
         public bool IsFullScreen
         {
@@ -40,7 +40,7 @@ namespace WpfRcp.Controls
             set
             {
                 m_IsFullScreen = value;
-                WindowStyle = value ? WindowStyle.None : WindowStyle.SingleBorderWindow;
+                WindowStyle = value || ChromeWindowStyle == ChromeWindowStyle.NoCaption ? WindowStyle.None : WindowStyle.SingleBorderWindow;
                 WindowState = value ? WindowState.Maximized : WindowState.Normal;
             }
         }

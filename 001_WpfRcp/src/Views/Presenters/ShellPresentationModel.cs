@@ -70,7 +70,8 @@ namespace WpfRcp.Views.Presenters
             View.Top = m_Settings.WindowTop;
             View.Left = m_Settings.WindowLeft;
             View.IsMaximized = m_Settings.IsMaximized;
-            View.IsFullScreen = m_Settings.IsFullScreen;
+            if (m_Settings.IsFullScreen)
+                View.IsFullScreen = true;
             Animate();
         }
 
