@@ -60,13 +60,7 @@ namespace WpfRcp.Services
 
         public T RegisterSettingsClass<T>()
         {
-            object settings;
-            if (!m_Data.Classes.TryGetValue(typeof(T).FullName, out settings))
-            {
-                settings = Activator.CreateInstance<T>();
-                m_Data.Classes.Add(typeof(T).FullName, settings);
-            }
-            return (T)settings;
+            return GetOrCreate<T>(m_Data.Classes, typeof(T));
         }
 
         public TSettings GetViewSettings<TView, TSettings>()
@@ -81,13 +75,7 @@ namespace WpfRcp.Services
         /// </summary>
         public TSettings GetViewSettings<TSettings>(Type viewType) where TSettings : class
         {
-            object settings;
-            if (!m_Data.Views.TryGetValue(viewType.FullName, out settings))
-            {
-                settings = Activator.CreateInstance<TSettings>();
-                m_Data.Views.Add(viewType.FullName, settings);
-            }
-            return (TSettings)settings;
+            return GetOrCreate<TSettings>(m_Data.Views, viewType);
         }
 
         /// <summary>
@@ -102,6 +90,20 @@ namespace WpfRcp.Services
         public void SetGenericValue<T>(string key, T value)
         {
             Settings.Generic[key] = value;
+        }
+
+        /// <summary>
+        /// The settings kept under the type's name, created on first request.
+        /// </summary>
+        private static T GetOrCreate<T>(Dictionary<string, object> settings, Type key)
+        {
+            object value;
+            if (!settings.TryGetValue(key.FullName, out value))
+            {
+                value = Activator.CreateInstance<T>();
+                settings.Add(key.FullName, value);
+            }
+            return (T)value;
         }
 
         private static SettingsData Load(string fileName)
