@@ -3,6 +3,7 @@
 // or auto-hiding.
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace AvalonDock
 {
@@ -14,10 +15,21 @@ namespace AvalonDock
     }
 
     /// <summary>
-    /// Lays out panes in a row or a column.
+    /// Lays out panes in a row or a column, sharing the space equally among them, so a wide pane
+    /// cannot push the others out of sight.
     /// </summary>
-    public class ResizingPanel : StackPanel
+    public class ResizingPanel : UniformGrid
     {
+        public Orientation Orientation
+        {
+            get { return Rows == 1 ? Orientation.Horizontal : Orientation.Vertical; }
+
+            set
+            {
+                Rows = value == Orientation.Horizontal ? 1 : 0;
+                Columns = value == Orientation.Horizontal ? 0 : 1;
+            }
+        }
     }
 
     /// <summary>

@@ -150,7 +150,7 @@ namespace WpfRcp.Tests.Framework
         }
 
         [Fact]
-        public void TheModulesListIsPlacedBelowTheAboutBoxAndPutsItBackWhenClosed()
+        public void TheModulesListIsPlacedBelowTheAboutBoxAndClosesWithIt()
         {
             var about = new StandInAboutView { Top = 100, ActualHeight = 300 };
             var list = new StandInModulesInfoView { ActualHeight = 200 };
@@ -169,6 +169,13 @@ namespace WpfRcp.Tests.Framework
             Assert.Equal(100, about.Top);
             Assert.Equal(1, list.ClosedCount);
             Assert.Equal(1, about.ClosedCount);
+
+            // Closed by its title bar, the about box ends the same way, so the list opens again.
+            model.OpenModuleInfoCommand.Execute(null);
+            about.Close();
+            Assert.Equal(100, about.Top);
+            Assert.Equal(2, list.Shown);
+            Assert.Equal(2, list.ClosedCount);
         }
     }
 

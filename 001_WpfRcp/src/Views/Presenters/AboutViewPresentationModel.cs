@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Threading;
 using Microsoft.Practices.Composite.Events;
@@ -41,6 +42,7 @@ namespace WpfRcp.Views.Presenters
             View = view;
             View.PresentationModel = this;
             View.ViewOwner = shell;
+            View.Closing += ViewClosingHandler;
 
             DataBind();
 
@@ -101,14 +103,17 @@ namespace WpfRcp.Views.Presenters
             presentationModel.Show(View);
         }
 
-        /// <summary>
-        /// The module list window moves the about box when shown, and its Close puts the box back,
-        /// so it is closed here as well.
-        /// </summary>
         private void ExecuteCloseCommand(object param)
         {
             View.Close();
+        }
 
+        /// <summary>
+        /// The module list window moves the about box when shown, and its Close puts the box back,
+        /// so it is closed with the about box, by the Close button or by the title bar.
+        /// </summary>
+        private void ViewClosingHandler(object sender, CancelEventArgs e)
+        {
             ModulesInfoPresentationModel presentationModel = m_Container.Resolve<ModulesInfoPresentationModel>();
 
             if (presentationModel.IsShown)

@@ -14,6 +14,7 @@ namespace WpfRcp.Views.Windows
         public StatusWindow()
         {
             InitializeComponent();
+            this.HideOnClose();
         }
 
         public object ViewOwner
