@@ -90,6 +90,8 @@ namespace WpfRcp.Tests
     public class StandInShell : StandInView, IShell
     {
         public bool IsFullScreen { set { } }
+        public double Width { get; set; }
+        public double Height { get; set; }
         public ITabMenuItem GetTabMenuItemInstance(string regionName) { return null; }
     }
 }

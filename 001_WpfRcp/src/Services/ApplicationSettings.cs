@@ -13,6 +13,8 @@ namespace WpfRcp.Services
     [Serializable]
     public class ApplicationSettings : BindableBase, IApplicationSettings
     {
+        // The user's language when the program started, before a saved language is applied.
+        private static readonly CultureInfo s_DefaultCulture = CultureInfo.CurrentUICulture;
         private Dictionary<string, object> m_Generic = new Dictionary<string, object>();
         private bool m_IsHeaderVisible;
         private double m_WorkspaceScale;
@@ -149,7 +151,7 @@ namespace WpfRcp.Services
             WindowHeight = 768;
             IsMaximized = false;
             IsFullScreen = false;
-            CurrentCulture = CultureInfo.CurrentUICulture;
+            CurrentCulture = s_DefaultCulture;
             CurrentTheme = ThemeService.DefaultTheme;
             UseThreadPool = false;
             ThreadPoolSize = 4;

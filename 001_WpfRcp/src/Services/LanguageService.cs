@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Microsoft.Practices.Composite.Events;
+using WpfRcp.Core.Common;
 using WpfRcp.Core.Common.Localization;
 using WpfRcp.Core.Globals;
 using WpfRcp.Core.Services;
@@ -12,9 +13,10 @@ namespace WpfRcp.Services
 {
     /// <summary>
     /// Switches the language of the application: thread cultures, the culture of the markup
-    /// extensions and of the resources, and the saved setting; then publishes the change.
+    /// extensions and of the resources, and the saved setting; then publishes the change. Restored
+    /// defaults bring back the default language.
     /// </summary>
-    public class LanguageService : ILanguageService
+    public class LanguageService : BindableBase, ILanguageService
     {
         private readonly IEventAggregator m_EventAggregator;
         private readonly IApplicationSettings m_Settings;
@@ -23,6 +25,7 @@ namespace WpfRcp.Services
         {
             m_EventAggregator = eventAggregator;
             m_Settings = settings;
+            settings.DefaultsRestored += (sender, e) => CurrentCulture = settings.CurrentCulture;
         }
 
         /// <summary>
@@ -54,6 +57,7 @@ namespace WpfRcp.Services
             CultureManager.UICulture = culture;
             Properties.Resources.Culture = culture;
             m_Settings.CurrentCulture = culture;
+            OnPropertyChanged("CurrentCulture");
             m_EventAggregator.GetEvent<LanguageChangedEvent>().Publish(culture);
         }
     }

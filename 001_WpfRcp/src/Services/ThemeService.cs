@@ -8,9 +8,10 @@ using WpfRcp.Core.Services;
 namespace WpfRcp.Services
 {
     /// <summary>
-    /// The shell's two themes; the current one is merged into the application's resources.
+    /// The shell's two themes; the current one is merged into the application's resources. Restored
+    /// defaults bring back the default theme.
     /// </summary>
-    public class ThemeService : IThemeService
+    public class ThemeService : BindableBase, IThemeService
     {
         public const string DefaultTheme = "AvalonDockExpressionLight";
 
@@ -26,6 +27,7 @@ namespace WpfRcp.Services
         public ThemeService(IApplicationSettings settings)
         {
             m_Settings = settings;
+            settings.DefaultsRestored += (sender, e) => CurrentTheme = (Theme)settings.CurrentTheme;
         }
 
         public IList<Theme> SupportedThemes
@@ -57,6 +59,7 @@ namespace WpfRcp.Services
             m_Resources = resources;
             m_CurrentTheme = supported;
             m_Settings.CurrentTheme = supported.Name;
+            OnPropertyChanged("CurrentTheme");
         }
     }
 }

@@ -24,6 +24,12 @@ namespace WpfRcp.Core.Views
         /// Returns the tab menu item for a region, named as in RegionNames.
         /// </summary>
         ITabMenuItem GetTabMenuItemInstance(string regionName);
+
+        /// <summary>
+        /// Same names as WPF's window size, so a window satisfies these without extra code.
+        /// </summary>
+        double Width { get; set; }
+        double Height { get; set; }
         
     }
 }

@@ -203,7 +203,7 @@ namespace WpfRcp.Tests.Framework
     public class LanguageServiceTests
     {
         [Fact]
-        public void SettingTheLanguageSetsTheCulturesAndPublishesIt()
+        public void SettingOrRestoringTheLanguageSetsTheCulturesAndPublishesIt()
         {
             var events = new EventAggregator();
             var settings = new ApplicationSettings();
@@ -222,6 +222,14 @@ namespace WpfRcp.Tests.Framework
                 Assert.Equal("de-DE", settings.CurrentCulture.Name);
                 Assert.Equal(new[] { german }, published);
                 Assert.Contains(new CultureInfo("en-US"), service.SupportedLanguages);
+
+                // Restored defaults bring back the language the program started in, for the box too.
+                var changed = new List<string>();
+                service.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+                settings.RestoreDefaults();
+                Assert.Equal(previous, service.CurrentCulture);
+                Assert.Equal(new[] { german, previous }, published);
+                Assert.Equal(new[] { "CurrentCulture" }, changed);
             }
             finally
             {

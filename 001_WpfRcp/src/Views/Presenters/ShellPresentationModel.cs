@@ -41,6 +41,7 @@ namespace WpfRcp.Views.Presenters
             OpenStatusViewCommand = new DelegateCommand<object>(p => ShowWindow(m_Container.Resolve<StatusViewPresentationModel>().View));
 
             View = shell;
+            settings.DefaultsRestored += (sender, e) => ApplyDefaults();
             new ShellMenuController(actionRegistry, menuRegistry, settings).SetupMenu(this);
         }
 
@@ -63,12 +64,14 @@ namespace WpfRcp.Views.Presenters
         }
 
         /// <summary>
-        /// Puts the shell where it was and plays the intro.
+        /// Puts the shell where it was, at the size it had, and plays the intro.
         /// </summary>
         protected override void Loaded()
         {
             View.Top = m_Settings.WindowTop;
             View.Left = m_Settings.WindowLeft;
+            View.Width = m_Settings.WindowWidth;
+            View.Height = m_Settings.WindowHeight;
             View.IsMaximized = m_Settings.IsMaximized;
             if (m_Settings.IsFullScreen)
                 View.IsFullScreen = true;
@@ -84,6 +87,8 @@ namespace WpfRcp.Views.Presenters
                 return true;
             m_Settings.WindowTop = View.Top;
             m_Settings.WindowLeft = View.Left;
+            m_Settings.WindowWidth = View.Width;
+            m_Settings.WindowHeight = View.Height;
             m_Settings.IsMaximized = View.IsMaximized;
             return false;
         }
@@ -106,6 +111,15 @@ namespace WpfRcp.Views.Presenters
         {
             m_Settings.IsFullScreen = !m_Settings.IsFullScreen;
             View.IsFullScreen = m_Settings.IsFullScreen;
+        }
+
+        /// <summary>
+        /// Shows the restored header and full screen states, as the next start would.
+        /// </summary>
+        private void ApplyDefaults()
+        {
+            View.IsFullScreen = m_Settings.IsFullScreen;
+            Animate();
         }
 
         private void Animate()
