@@ -176,6 +176,14 @@ namespace WpfRcp.Tests.Framework
             Assert.Equal(100, about.Top);
             Assert.Equal(2, list.Shown);
             Assert.Equal(2, list.ClosedCount);
+
+            // Closed by its own title bar, the list puts the about box back, and Modules opens it again.
+            model.OpenModuleInfoCommand.Execute(null);
+            list.Close();
+            Assert.Equal(100, about.Top);
+            model.OpenModuleInfoCommand.Execute(null);
+            Assert.Equal(4, list.Shown);
+            Assert.Equal(0, about.Top);
         }
     }
 

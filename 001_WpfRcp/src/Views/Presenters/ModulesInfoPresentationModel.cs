@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using WpfRcp.Core.Views;
 using WpfRcp.Core.Views.Presenters;
 
@@ -13,6 +14,7 @@ namespace WpfRcp.Views.Presenters
         {
             View = view;
             View.PresentationModel = this;
+            View.Closing += ViewClosingHandler;
         }
 
         private IAboutView AboutView
@@ -50,12 +52,20 @@ namespace WpfRcp.Views.Presenters
 
         public bool IsShown { get; private set; }
 
-        /// <summary>
-        /// Must follow Show, which sets AboutView and the Top restored here.
-        /// </summary>
         public void Close()
         {
             View.Close();
+        }
+
+        /// <summary>
+        /// However the list is closed, by Close or by its title bar, the about box goes back to the
+        /// Top saved by Show.
+        /// </summary>
+        private void ViewClosingHandler(object sender, CancelEventArgs e)
+        {
+            if (!IsShown)
+                return;
+
             AboutView.Top = OriginalAboutViewTop;
             IsShown = false;
         }
