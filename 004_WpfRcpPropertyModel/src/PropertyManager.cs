@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using WpfRcp.PropertyModel.Properties;
@@ -22,7 +23,7 @@ namespace WpfRcp.PropertyModel
 		/// The <see cref="Type"/> cache that provides properties
 		/// registered statically.
 		/// </summary>
-		private static readonly Dictionary<Type, MetaPropertyCollection> MetaProperties;
+		private static readonly ConcurrentDictionary<Type, MetaPropertyCollection> MetaProperties;
 
 		/// <summary>
 		/// The list of types that have been initialized.
@@ -34,7 +35,7 @@ namespace WpfRcp.PropertyModel
 		/// </summary>
 		static PropertyManager()
 		{
-			MetaProperties = new Dictionary<Type, MetaPropertyCollection>();
+			MetaProperties = new ConcurrentDictionary<Type, MetaPropertyCollection>();
 			InitializedTypes = new HashSet<Type>();
 		}
 
@@ -53,14 +54,15 @@ namespace WpfRcp.PropertyModel
 		private static MetaPropertyCollection GetPropertyListCache(Type ownerType)
 		{
 			MetaPropertyCollection result;
-			// The first lookup is done outside the lock for speed; the second, inside the lock,
-			// keeps two threads from both adding a collection for the same type.
+			// The first lookup is done outside the lock for speed (the dictionary is safe to read
+			// while another thread adds); the second, inside the lock, keeps two threads from both
+			// adding a collection for the same type.
 			if (MetaProperties.TryGetValue(ownerType, out result)) return result;
 			lock (MetaProperties)
 			{
 				if (MetaProperties.TryGetValue(ownerType, out result)) return result;
 				result = new MetaPropertyCollection();
-				MetaProperties.Add(ownerType, result);
+				MetaProperties.TryAdd(ownerType, result);
 			}
 			return result;
 		}

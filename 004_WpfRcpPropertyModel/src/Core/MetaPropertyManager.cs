@@ -161,12 +161,11 @@ namespace WpfRcp.PropertyModel.Core
 			if (typeof(PropertyScopeBase).IsAssignableFrom(e.RegistrationType) ||
 				e.RegistrationType.IsAssignableFrom(this.PropertyContainer.GetType()))
 			{
-				// Adding happens before removing, so a replacement with the same name as the old
-				// property fails the name check and throws.
-				if (e.NewProperty != null)
-					AddDynamicProperty(e.NewProperty);
+				// Removing happens before adding, so a replacement may carry the old property's name.
 				if (e.OldProperty != null)
 					RemoveDynamicProperty(e.OldProperty);
+				if (e.NewProperty != null)
+					AddDynamicProperty(e.NewProperty);
 			}
 		}
 

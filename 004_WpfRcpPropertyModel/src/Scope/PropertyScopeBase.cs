@@ -141,9 +141,10 @@ namespace WpfRcp.PropertyModel.Scope
         /// <param name="registrationType">The <see cref="System.Type"/> that has the <see cref="MetaProperty"/>.</param>
         protected virtual void OnScopeChanged(MetaProperty newProperty, MetaProperty oldProperty, Type registrationType)
         {
-            if (m_ScopeChanged != null)
+            var handler = m_ScopeChanged;
+            if (handler != null)
             {
-                m_ScopeChanged(this, new ScopeChangedEventArgs(newProperty, oldProperty, registrationType));
+                handler(this, new ScopeChangedEventArgs(newProperty, oldProperty, registrationType));
             }
         }
         #endregion

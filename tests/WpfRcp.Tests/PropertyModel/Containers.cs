@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using WpfRcp.PropertyModel;
 using WpfRcp.PropertyModel.Collections;
 using WpfRcp.PropertyModel.Scope;
@@ -133,6 +134,17 @@ namespace WpfRcp.Tests.PropertyModel
         }
     }
 
+    /// <summary>Raises one Add for several items, as a bulk-loading collection does.</summary>
+    public class BatchCollection<T> : ObservableCollection<T>
+    {
+        public void AddRange(params T[] items)
+        {
+            foreach (var item in items)
+                Items.Add(item);
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items, Count - items.Length));
+        }
+    }
+
     public class Contact : DelegatePropertyContainer
     {
         public static readonly MetaProperty EmailProperty = PropertyManager.Register("Email", typeof(string), typeof(Contact));
@@ -153,9 +165,9 @@ namespace WpfRcp.Tests.PropertyModel
             return new MetaPropertyCollection(new[] { TagProperty });
         }
 
-        public void Announce(MetaProperty added)
+        public void Announce(MetaProperty added, MetaProperty removed = null)
         {
-            OnScopeChanged(added, null, typeof(TagScope));
+            OnScopeChanged(added, removed, typeof(TagScope));
         }
     }
 }

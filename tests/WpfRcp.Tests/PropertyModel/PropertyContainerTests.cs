@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using WpfRcp.PropertyModel;
@@ -134,6 +135,9 @@ namespace WpfRcp.Tests.PropertyModel
             scope.Announce(rank);
             Assert.NotNull(person.GetProperty("Rank"));
             Assert.Equal(0, person["Rank"]);
+            var textRank = PropertyManager.RegisterAttached("Rank", typeof(string), typeof(TagScope));
+            scope.Announce(textRank, rank);
+            Assert.Same(textRank, person.GetProperty("Rank"));
 
             person.RemoveScope(scope);
             Assert.Null(person.GetProperty("Tag"));
@@ -194,6 +198,13 @@ namespace WpfRcp.Tests.PropertyModel
 
             item.Folder = first;
             Assert.Equal(new[] { item }, first.Items);
+
+            // An owner without a list loses nothing, and the new owner still lists the item.
+            var bare = new Folder();
+            bare.SetValue(Folder.ItemsProperty, null);
+            item.Folder = bare;
+            item.Folder = second;
+            Assert.Equal(new[] { item }, second.Items);
         }
 
         [Fact]
@@ -226,6 +237,18 @@ namespace WpfRcp.Tests.PropertyModel
             course.Students.Remove(student);
             Assert.Empty(student.Courses);
             Assert.Equal(new[] { other }, course.Students);
+
+            // A course without a collection is skipped, and the ones after it are still linked.
+            var bare = new Course();
+            bare.SetValue(Course.StudentsProperty, null);
+            var linked = new Course();
+            student.SetValue(Student.CoursesProperty, new ObservableCollection<Course> { bare, linked });
+            Assert.Equal(new[] { student }, linked.Students);
+            var added = new Course();
+            var batch = new BatchCollection<Course>();
+            other.SetValue(Student.CoursesProperty, batch);
+            batch.AddRange(bare, added);
+            Assert.Equal(new[] { other }, added.Students);
         }
 
         [Fact]

@@ -49,9 +49,8 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                         temp = current.GetValue(otherSideProperty);
                         if(temp == null)
                         {
-                            // Returns from the whole method, so items after one with a null
-                            // collection are left unsynchronized.
-                            return;
+                            // An item with a null collection is skipped; the later ones are still synchronized.
+                            continue;
                         }
 
                         otherList = temp as IList;
@@ -100,7 +99,7 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                                 temp = current.GetValue(otherSideProperty);
                                 if(temp == null)
                                 {
-                                    return;
+                                    continue;
                                 }
 
                                 otherList = temp as IList;
@@ -121,9 +120,13 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                         {
                             if(!item.IsSynchronizing(otherSideProperty))
                             {
-                                // Here a null collection throws instead of returning as it does in
-                                // the Add branch.
-                                otherSideList = item.GetValue(otherSideProperty) as IList;
+                                // A null collection has nothing to remove, as in the Add branch.
+                                temp = item.GetValue(otherSideProperty);
+                                if(temp == null)
+                                {
+                                    continue;
+                                }
+                                otherSideList = temp as IList;
                                 if(otherSideList == null)
                                 {
                                     throw new ArgumentException("To use ManyToMany sychronization other property must be of type that implements IList");

@@ -75,18 +75,13 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                     if(!oldOneSide.IsSynchronizing(oneToManyProperty))
                     {
                         temp = oldOneSide.GetValue(oneToManyProperty);
-                        if(temp == null)
-                        {
-                            // Returning here also skips adding to the new owner.
-                            return;
-                        }
-
+                        // A null list has nothing to remove from; the new owner is still updated.
                         oldOneList = temp as IList;
-                        if(oldOneList == null)
+                        if(temp != null && oldOneList == null)
                         {
                             throw new ArgumentException("To use ManyToOne sychronization other property must be of type that implements IList");
                         }
-                        if(oldOneList.Contains(manySide))
+                        if(oldOneList != null && oldOneList.Contains(manySide))
                         {
                             oldOneList.Remove(manySide);
                         }
