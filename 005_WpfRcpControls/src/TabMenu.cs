@@ -125,16 +125,27 @@ namespace WpfRcp.Controls
             return new TabMenuItem();
         }
 
+        /// <summary>
+        /// The tab of an item: the item itself, or the TabMenuItem generated for it (null while
+        /// none is).
+        /// </summary>
+        private TabMenuItem ContainerOf(object item)
+        {
+            return item as TabMenuItem ?? ItemContainerGenerator.ContainerFromItem(item) as TabMenuItem;
+        }
+
         private void ExecuteCloseAllCommand(object sender,
                                             ExecutedRoutedEventArgs e)
         {
             // Items is copied before anything is closed, so closing a tab, which may change Items,
             // never alters the collection being enumerated.
             var items = new List<TabMenuItem>();
-            // Every entry in Items must be a TabMenuItem; any other object makes this cast throw.
-            foreach (TabMenuItem item in Items)
+            // Plain data items are closed through the tabs generated for them.
+            foreach (object item in Items)
             {
-                items.Add(item);
+                var tab = ContainerOf(item);
+                if (tab != null)
+                    items.Add(tab);
             }
 
             foreach (TabMenuItem item in items)
@@ -147,9 +158,10 @@ namespace WpfRcp.Controls
                                                CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = false;
-            foreach (TabMenuItem item in Items)
+            foreach (object item in Items)
             {
-                if (item.IsCloseable)
+                var tab = ContainerOf(item);
+                if (tab != null && tab.IsCloseable)
                 {
                     e.CanExecute = true;
                     break;
@@ -161,13 +173,14 @@ namespace WpfRcp.Controls
                                                    ExecutedRoutedEventArgs e)
         {
             var items = new List<TabMenuItem>();
-            foreach (TabMenuItem item in Items)
+            foreach (object item in Items)
             {
                 // The selected tab is matched by reference and left open; all other tabs are
                 // closed, even when nothing is selected.
-                if (SelectedItem != item)
+                var tab = ContainerOf(item);
+                if (SelectedItem != item && tab != null)
                 {
-                    items.Add(item);
+                    items.Add(tab);
                 }
             }
 
@@ -184,9 +197,10 @@ namespace WpfRcp.Controls
             // Enabled when any tab, the selected one included, is closeable; with no tabs it stays
             // disabled.
             e.CanExecute = false;
-            foreach (TabMenuItem item in Items)
+            foreach (object item in Items)
             {
-                if (item.IsCloseable)
+                var tab = ContainerOf(item);
+                if (tab != null && tab.IsCloseable)
                 {
                     e.CanExecute = true;
                     break;
@@ -199,16 +213,16 @@ namespace WpfRcp.Controls
         {
             // Only reached when CanExecuteCloseCommand found a closeable selected tab, so
             // SelectedItem is not null here.
-            var selTabMenuItem = (TabMenuItem) SelectedItem;
+            var selTabMenuItem = ContainerOf(SelectedItem);
             selTabMenuItem.CloseTabMenuItem();
         }
 
         private void CanExecuteCloseCommand(object sender,
                                             CanExecuteRoutedEventArgs e)
         {
-            // The cast yields null when nothing is selected, which disables the command instead of
+            // The tab is null when nothing is selected, which disables the command instead of
             // throwing.
-            var selTabMenuItem = (TabMenuItem) SelectedItem;
+            var selTabMenuItem = ContainerOf(SelectedItem);
             e.CanExecute = selTabMenuItem != null && selTabMenuItem.IsCloseable;
         }
     }
