@@ -32,14 +32,15 @@ namespace WpfRcp.Tests
         }
     }
 
-    /// <summary>Records the views registered per region name.</summary>
+    /// <summary>Records the views registered per region name; regions are added by the test.</summary>
     public class RecordingRegionManager : IRegionManager
     {
         public readonly List<KeyValuePair<string, Func<object>>> Registered = new List<KeyValuePair<string, Func<object>>>();
+        private readonly StandInRegions m_Regions = new StandInRegions();
 
         public IRegionCollection Regions
         {
-            get { throw new NotSupportedException(); }
+            get { return m_Regions; }
         }
 
         public IRegionManager RegisterViewWithRegion(string regionName, Type viewType)
@@ -52,6 +53,22 @@ namespace WpfRcp.Tests
             Registered.Add(new KeyValuePair<string, Func<object>>(regionName, getContentDelegate));
             return this;
         }
+    }
+}
+
+namespace WpfRcp.Tests
+{
+    using System.Collections;
+
+    public class StandInRegions : IRegionCollection
+    {
+        private readonly Dictionary<string, IRegion> m_Regions = new Dictionary<string, IRegion>();
+
+        public IRegion this[string regionName] { get { return m_Regions[regionName]; } }
+        public bool ContainsRegionWithName(string regionName) { return m_Regions.ContainsKey(regionName); }
+        public void Add(IRegion region) { m_Regions.Add(region.Name, region); }
+        public IEnumerator<IRegion> GetEnumerator() { return m_Regions.Values.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }
 

@@ -9,10 +9,11 @@ namespace WpfRcp.Core.Common {
 
     /// <summary>
     /// Base for Prism modules. Initialize runs the registration hooks in a fixed order, and a
-    /// language change registers the module info again.
+    /// language change replaces the module info.
     /// </summary>
     public abstract class ModuleBase : IModule {
         private readonly IContainerFacade m_Container;
+        private ModuleInfoItem m_InfoItem;
         
         protected ModuleBase(IContainerFacade container) {
             if(container == null) {
@@ -73,8 +74,17 @@ namespace WpfRcp.Core.Common {
             ModuleInfoItem infoItem = GetModuleInfo();
             if(infoItem != null) {
                 IRegionManager regionManager = Container.Resolve<IRegionManager>();
-                // The lambda captures this item, so the region receives this exact instance.
-                regionManager.RegisterViewWithRegion("ModulesInfoRegion", () => infoItem);
+                ModuleInfoItem oldItem = m_InfoItem;
+                m_InfoItem = infoItem;
+                if(oldItem == null) {
+                    // Registered once; the region receives the item current when it is made.
+                    regionManager.RegisterViewWithRegion("ModulesInfoRegion", () => m_InfoItem);
+                } else if(regionManager.Regions.ContainsRegionWithName("ModulesInfoRegion")) {
+                    // A later change replaces the shown item instead of adding another.
+                    IRegion region = regionManager.Regions["ModulesInfoRegion"];
+                    region.Remove(oldItem);
+                    region.Add(infoItem);
+                }
             }
         }
         

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Modularity;
+using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
 using WpfRcp.Core.Common;
 using WpfRcp.Core.Globals;
@@ -72,13 +73,23 @@ namespace WpfRcp.Tests.Core
         }
 
         [Fact]
-        public void ALanguageChangeRegistersTheModuleInfoAgain()
+        public void ALanguageChangeReplacesTheModuleInfo()
         {
             var module = CreateModule();
             m_Events.GetEvent<LanguageChangedEvent>().Publish(new CultureInfo("de-DE"));
 
             Assert.Equal(new[] { "GetModuleInfo" }, module.Calls);
+            var registration = Assert.Single(m_Regions.Registered);
+
+            // Once the region shows the item, later changes swap it for the new one.
+            var region = new Region { Name = RegionNames.ModulesInfoRegion };
+            region.Add(registration.Value());
+            m_Regions.Regions.Add(region);
+            m_Events.GetEvent<LanguageChangedEvent>().Publish(new CultureInfo("fr-FR"));
+            m_Events.GetEvent<LanguageChangedEvent>().Publish(new CultureInfo("de-DE"));
+
             Assert.Single(m_Regions.Registered);
+            Assert.Same(registration.Value(), Assert.Single(region.Views));
         }
     }
 

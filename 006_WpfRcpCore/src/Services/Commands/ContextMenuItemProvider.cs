@@ -7,8 +7,8 @@ using WpfRcp.Core.Common;
 
 namespace WpfRcp.Core.Services.Commands {
     /// <summary>
-    /// Builds visual items for one menu name from the menu and action registries and orders them by
-    /// group and item position.
+    /// Builds visual items for the items of one menu tab, by its name, from the menu and action
+    /// registries and orders them by group and item position.
     /// </summary>
     public class ContextMenuItemProvider: IContextMenuItemProvider {
         private readonly IActionRegistry m_ActionRegistry;
@@ -37,7 +37,7 @@ namespace WpfRcp.Core.Services.Commands {
 
         private IEnumerable GetVisualItems(string name, IContextMenuItemFactory factory) {
             IEnumerable<IMenuItem> toolBarItems =
-                m_menuRegistry.MenuItems.Where(candidateItem => candidateItem.Name == name).ToList();
+                m_menuRegistry.MenuItems.Where(candidateItem => candidateItem.Group.MenuTab.Name == name).ToList();
 
             List<ItemsControl> items = new List<ItemsControl>();
 

@@ -64,6 +64,7 @@ namespace WpfRcp.Core.Views.Presenters
             get { return m_Monitor; }
             set { 
                 m_Monitor = value;
+                m_CancelRequested = false;
                 this.OnPropertyChanged<ProgressViewPresentationModel>(t => t.Monitor);
                 CancelCommand.RaiseCanExecuteChanged();
                 SendToBackgroundCommand.RaiseCanExecuteChanged();
