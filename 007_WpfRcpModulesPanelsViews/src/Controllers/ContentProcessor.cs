@@ -15,8 +15,9 @@ namespace WpfRcp.Modules.Panels.Views.Controllers
         public TextReader GetInput(string path)
         {
             // FileMode.Open throws if the file is missing; the caller owns the reader and must
-            // close it.
-            FileStream fileStream = System.IO.File.Open(path, FileMode.Open);
+            // close it. Read-only and shared, so a read-only file or one another program holds
+            // open can be shown.
+            FileStream fileStream = System.IO.File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             return new StreamReader(fileStream);
         }
 

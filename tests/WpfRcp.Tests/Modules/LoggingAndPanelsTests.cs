@@ -129,7 +129,9 @@ namespace WpfRcp.Tests.Modules
             Assert.Empty(workbench.Items);
 
             dialogs.File = file;
-            model.OpenAndDisplayFileCommand.Execute(null);
+            // Another program holds the file open for writing.
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+                model.OpenAndDisplayFileCommand.Execute(null);
 
             var document = Assert.IsType<DocumentItem>(Assert.Single(workbench.Items));
             Assert.Equal(file, model.FileName);
