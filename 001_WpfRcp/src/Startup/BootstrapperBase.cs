@@ -260,6 +260,9 @@ namespace WpfRcp.Startup
         protected virtual void OnStartupUnhandledException(Exception exception)
         {
             HandleException(exception);
+            // The application never ran, so exit has nothing to save in a container that may be
+            // missing or incomplete.
+            IsRunning = false;
             // Exit code 1 marks a failed startup.
             Application.Shutdown(1);
         }
@@ -561,8 +564,8 @@ namespace WpfRcp.Startup
         /// <param name="args">The command line.</param>
         internal void Start(string[] args)
         {
-            // This is set before Run, so OnExit performs its shutdown steps even if startup fails
-            // partway.
+            // This is set before Run; a failed startup clears it again, so OnExit then skips its
+            // shutdown steps.
             IsRunning = true;
             // The arguments are copied into a list that BeforeStart passes to the command line
             // parser.

@@ -6,8 +6,7 @@ using WpfRcp.Core.Views.Presenters;
 namespace WpfRcp.Views.Presenters
 {
     /// <summary>
-    /// Reusable modal message box; one instance keeps its buttons, icon, owner and result between
-    /// calls.
+    /// Reusable modal message box; one instance keeps its buttons, icon and owner between calls.
     /// </summary>
     public class MessageBoxViewPresentationModel : PresenterBase<IMessageBoxView>, IMessageBox
     {
@@ -15,6 +14,7 @@ namespace WpfRcp.Views.Presenters
         private readonly IShell m_Shell;
         private readonly IRcpSettings m_RcpSettings;
         private MessageBoxViewResult m_Result;
+        private MessageBoxViewButtons m_Buttons;
         #endregion
 
         #region --- Constructor ---
@@ -134,13 +134,14 @@ namespace WpfRcp.Views.Presenters
         
         #region --- Methods ---
         /// <summary>
-        /// Sets no buttons, icon or owner, so whatever the previous call or the constructor left is
-        /// shown, and the result starts from what SetupButtons last stored.
+        /// Sets no icon or owner and shows the buttons of the previous call or the constructor
+        /// again; the result starts from their default, not from an earlier answer.
         /// </summary>
         public MessageBoxViewResult Show(string title, string message)
         {
             Title = title;
             Message = message;
+            SetupButtons(m_Buttons);
 
             // ShowDialog blocks until a command closes the view, so m_Result holds the pressed
             // button by the time it is returned.
@@ -208,6 +209,7 @@ namespace WpfRcp.Views.Presenters
         /// </summary>
         private void SetupButtons(MessageBoxViewButtons buttons)
         {
+            m_Buttons = buttons;
             switch (buttons)
             {
                 case MessageBoxViewButtons.OK:
