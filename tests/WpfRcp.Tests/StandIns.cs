@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using Microsoft.Practices.Composite.Regions;
 using WpfRcp.Core.Services;
@@ -54,11 +55,6 @@ namespace WpfRcp.Tests
             return this;
         }
     }
-}
-
-namespace WpfRcp.Tests
-{
-    using System.Collections;
 
     public class StandInRegions : IRegionCollection
     {

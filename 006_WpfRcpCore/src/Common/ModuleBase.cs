@@ -78,10 +78,10 @@ namespace WpfRcp.Core.Common {
                 m_InfoItem = infoItem;
                 if(oldItem == null) {
                     // Registered once; the region receives the item current when it is made.
-                    regionManager.RegisterViewWithRegion("ModulesInfoRegion", () => m_InfoItem);
-                } else if(regionManager.Regions.ContainsRegionWithName("ModulesInfoRegion")) {
+                    regionManager.RegisterViewWithRegion(RegionNames.ModulesInfoRegion, () => m_InfoItem);
+                } else if(regionManager.Regions.ContainsRegionWithName(RegionNames.ModulesInfoRegion)) {
                     // A later change replaces the shown item instead of adding another.
-                    IRegion region = regionManager.Regions["ModulesInfoRegion"];
+                    IRegion region = regionManager.Regions[RegionNames.ModulesInfoRegion];
                     region.Remove(oldItem);
                     region.Add(infoItem);
                 }
