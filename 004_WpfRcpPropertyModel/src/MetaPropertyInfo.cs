@@ -81,7 +81,7 @@ namespace WpfRcp.PropertyModel
             set
             {
                 m_OwnerType = value;
-                OnPropertyChanged<MetaPropertyInfo>( to => to.OwnerType );
+                OnPropertyChanged<MetaPropertyInfo>( t => t.OwnerType );
             }
         }
 

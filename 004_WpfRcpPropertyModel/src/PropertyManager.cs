@@ -167,8 +167,7 @@ namespace WpfRcp.PropertyModel
 			var list = GetPropertyListCache(type);
 			// A copy is returned so callers cannot change the shared per-type cache; only
 			// properties declared on this exact type are included, not inherited ones.
-			var allProperties = new List<MetaProperty>(list);
-			return allProperties;
+			return new List<MetaProperty>(list);
 		}
 
 		#region Register permanent property methods

@@ -47,9 +47,7 @@ namespace WpfRcp.PropertyModel.Collections
         /// </summary>
         public T TryGet(int index)
         {
-            T currentT;
-
-            currentT = default(T);
+            T currentT = default(T);
 
             if(index >= 0 && index < Count)
             {
@@ -189,45 +187,7 @@ namespace WpfRcp.PropertyModel.Collections
 
         #region Implementation of INotifyObjectStateChanged
 
-        /// <summary>
-        /// Backing delegate for the custom event accessors below.
-        /// </summary>
-        private EventHandler<EventArgs> ObjectStateChangedEventHandler;
-
-        public event EventHandler<EventArgs> ObjectStateChanged
-        {
-            // Compare-and-swap loop: retries until no other thread replaced the delegate between
-            // reading and storing it, so concurrent subscriptions are not lost.
-            add
-            {
-                EventHandler<EventArgs> handler1 = ObjectStateChangedEventHandler;
-                EventHandler<EventArgs> handler2;
-                do
-                {
-                    handler2 = handler1;
-                    EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Combine
-                                                                                    (handler2, value);
-                    handler1 = System.Threading.Interlocked
-                                     .CompareExchange(ref ObjectStateChangedEventHandler, handler3,
-                                                      handler2);
-
-                } while(handler1 != handler2);
-            }
-            remove
-            {
-                EventHandler<EventArgs> handler1 = ObjectStateChangedEventHandler;
-                EventHandler<EventArgs> handler2;
-                do
-                {
-                    handler2 = handler1;
-                    EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Remove
-                                                                                    (handler2, value);
-                    handler1 = System.Threading.Interlocked
-                                     .CompareExchange(ref ObjectStateChangedEventHandler, handler3,
-                                                      handler2);
-                } while(handler1 != handler2);
-            }
-        }
+        public event EventHandler<EventArgs> ObjectStateChanged;
 
         #endregion
 
@@ -241,9 +201,9 @@ namespace WpfRcp.PropertyModel.Collections
             IsValid = m_InvalidItems.Count == 0;
             // Reads the field twice; a handler removed between the check and the call could make
             // the call fail.
-            if(ObjectStateChangedEventHandler != null)
+            if(ObjectStateChanged != null)
             {
-                ObjectStateChangedEventHandler(this, EventArgs.Empty);
+                ObjectStateChanged(this, EventArgs.Empty);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace WpfRcp.PropertyModel.Internal.Associations
 
             IList collection;
             IList otherList;
-            object temp;
+            object otherSideValue;
 
             PropertyContainer current;
 
@@ -43,17 +43,17 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                 collection = (IList)thisSideCollection;
                 foreach(object item in collection)
                 {
-                    current = ((PropertyContainer)item);
+                    current = (PropertyContainer)item;
                     if(!current.IsSynchronizing(otherSideProperty))
                     {
-                        temp = current.GetValue(otherSideProperty);
-                        if(temp == null)
+                        otherSideValue = current.GetValue(otherSideProperty);
+                        if(otherSideValue == null)
                         {
                             // An item with a null collection is skipped; the later ones are still synchronized.
                             continue;
                         }
 
-                        otherList = temp as IList;
+                        otherList = otherSideValue as IList;
                         if(otherList == null)
                         {
                             throw new ArgumentException("To use ManyToMany sychronization other property must be of type that implements IList");
@@ -82,7 +82,7 @@ namespace WpfRcp.PropertyModel.Internal.Associations
             }
 
             PropertyContainer current;
-            object temp;
+            object otherSideValue;
             IList otherList;
             IList otherSideList;
 
@@ -93,16 +93,16 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                     case NotifyCollectionChangedAction.Add:
                         foreach(object item in e.NewItems)
                         {
-                            current = ((PropertyContainer)item);
+                            current = (PropertyContainer)item;
                             if(!current.IsSynchronizing(otherSideProperty))
                             {
-                                temp = current.GetValue(otherSideProperty);
-                                if(temp == null)
+                                otherSideValue = current.GetValue(otherSideProperty);
+                                if(otherSideValue == null)
                                 {
                                     continue;
                                 }
 
-                                otherList = temp as IList;
+                                otherList = otherSideValue as IList;
                                 if(otherList == null)
                                 {
                                     throw new ArgumentException("To use ManyToMany sychronization other property must be of type that implements IList");
@@ -121,12 +121,12 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                             if(!item.IsSynchronizing(otherSideProperty))
                             {
                                 // A null collection has nothing to remove, as in the Add branch.
-                                temp = item.GetValue(otherSideProperty);
-                                if(temp == null)
+                                otherSideValue = item.GetValue(otherSideProperty);
+                                if(otherSideValue == null)
                                 {
                                     continue;
                                 }
-                                otherSideList = temp as IList;
+                                otherSideList = otherSideValue as IList;
                                 if(otherSideList == null)
                                 {
                                     throw new ArgumentException("To use ManyToMany sychronization other property must be of type that implements IList");

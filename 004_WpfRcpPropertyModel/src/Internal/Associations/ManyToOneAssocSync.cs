@@ -23,8 +23,8 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                 return;
             }
 
-            object temp;
-            IList oldOneList;
+            object otherSideValue;
+            IList oneList;
 
             using(manySide.BlockSynchronizationReentrency(manyToOneProperty))
             {
@@ -32,20 +32,20 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                 {
                     if(!oneSide.IsSynchronizing(oneToManyProperty))
                     {
-                        temp = oneSide.GetValue(oneToManyProperty);
-                        if(temp == null)
+                        otherSideValue = oneSide.GetValue(oneToManyProperty);
+                        if(otherSideValue == null)
                         {
                             return;
                         }
 
-                        oldOneList = temp as IList;
-                        if(oldOneList == null)
+                        oneList = otherSideValue as IList;
+                        if(oneList == null)
                         {
                             throw new ArgumentException("To use ManyToOne sychronization other property must be of type that implements IList");
                         }
-                        if(!oldOneList.Contains(manySide))
+                        if(!oneList.Contains(manySide))
                         {
-                            oldOneList.Add(manySide);
+                            oneList.Add(manySide);
                         }
                     }
                 }
@@ -64,8 +64,8 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                 return;
             }
 
-            object temp;
-            IList oldOneList;
+            object otherSideValue;
+            IList oneList;
             IList newOneList;
 
             using(manySide.BlockSynchronizationReentrency(manyToOneProperty))
@@ -74,16 +74,16 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                 {
                     if(!oldOneSide.IsSynchronizing(oneToManyProperty))
                     {
-                        temp = oldOneSide.GetValue(oneToManyProperty);
+                        otherSideValue = oldOneSide.GetValue(oneToManyProperty);
                         // A null list has nothing to remove from; the new owner is still updated.
-                        oldOneList = temp as IList;
-                        if(temp != null && oldOneList == null)
+                        oneList = otherSideValue as IList;
+                        if(otherSideValue != null && oneList == null)
                         {
                             throw new ArgumentException("To use ManyToOne sychronization other property must be of type that implements IList");
                         }
-                        if(oldOneList != null && oldOneList.Contains(manySide))
+                        if(oneList != null && oneList.Contains(manySide))
                         {
-                            oldOneList.Remove(manySide);
+                            oneList.Remove(manySide);
                         }
                     }
                 }
@@ -92,13 +92,13 @@ namespace WpfRcp.PropertyModel.Internal.Associations
                 {
                     if(!newOneSide.IsSynchronizing(oneToManyProperty))
                     {
-                        temp = newOneSide.GetValue(oneToManyProperty);
-                        if(temp == null)
+                        otherSideValue = newOneSide.GetValue(oneToManyProperty);
+                        if(otherSideValue == null)
                         {
                             return;
                         }
 
-                        newOneList = temp as IList;
+                        newOneList = otherSideValue as IList;
                         if(newOneList == null)
                         {
                             throw new ArgumentException("To use ManyToOne sychronization other property must be of type that implements IList");
