@@ -124,19 +124,19 @@ namespace WpfRcp.Controls
         {
             base.OnApplyTemplate();
 
-            var btnDetach = GetTemplateChild(PART_Detach) as Button;
-            if (btnDetach != null)
+            var button = GetTemplateChild(PART_Detach) as Button;
+            if (button != null)
             {
                 // Handlers are attached each time the template is applied; the buttons come from
                 // the new template, so old ones are not rewired.
-                btnDetach.Click += OnDetachClicked;
+                button.Click += OnDetachClicked;
             }
             // The same local is reused for the close button; each part is optional and a template
             // without it simply gets no handler.
-            btnDetach = GetTemplateChild(PART_Close) as Button;
-            if (btnDetach != null)
+            button = GetTemplateChild(PART_Close) as Button;
+            if (button != null)
             {
-                btnDetach.Click += OnCloseClicked;
+                button.Click += OnCloseClicked;
             }
         }
 
