@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using WpfRcp.Core.Threading.Internal;
 
 namespace WpfRcp.Core.Threading
@@ -51,7 +52,7 @@ namespace WpfRcp.Core.Threading
         CancelRequested,
 
         /// <summary>
-        /// Job execution was aborted. Only <see cref="Job.Canceled" />'s can be raised.
+        /// Job execution was aborted. Only <see cref="Job.Cancelled" />'s can be raised.
         /// </summary>
         Canceled,
    
@@ -60,12 +61,6 @@ namespace WpfRcp.Core.Threading
         /// </summary>
         Error,
     }
-
-}
-
-namespace WpfRcp.Core.Threading
-{
-    using System.Threading;
 
     /// <summary>
     /// Whether a job may be cancelled and sent to the background.
@@ -248,7 +243,7 @@ namespace WpfRcp.Core.Threading
         private void Raise(Delegate handler, EventArgs e)
         {
             if (handler != null)
-                Internal.WpfJobEventDispatcher.Default.Perform(handler, this, e);
+                WpfJobEventDispatcher.Default.Perform(handler, this, e);
         }
     }
 }

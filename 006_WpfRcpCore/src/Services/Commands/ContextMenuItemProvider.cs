@@ -12,13 +12,13 @@ namespace WpfRcp.Core.Services.Commands {
     /// </summary>
     public class ContextMenuItemProvider: IContextMenuItemProvider {
         private readonly IActionRegistry m_ActionRegistry;
-        private readonly IMenuRegistry m_menuRegistry;
+        private readonly IMenuRegistry m_MenuRegistry;
         private readonly IContextMenuItemFactory m_Factory;
         private readonly IServiceLocator m_ServiceLocator;
 
         public ContextMenuItemProvider(IActionRegistry actionRegistry, IMenuRegistry menuRegistry, IContextMenuItemFactory factory, IServiceLocator serviceLocator) {
             m_ActionRegistry = actionRegistry;
-            m_menuRegistry = menuRegistry;
+            m_MenuRegistry = menuRegistry;
             m_Factory = factory;
             m_ServiceLocator = serviceLocator;
         }
@@ -36,17 +36,17 @@ namespace WpfRcp.Core.Services.Commands {
         }
 
         private IEnumerable GetVisualItems(string name, IContextMenuItemFactory factory) {
-            IEnumerable<IMenuItem> toolBarItems =
-                m_menuRegistry.MenuItems.Where(candidateItem => candidateItem.Group.MenuTab.Name == name).ToList();
+            IEnumerable<IMenuItem> menuItems =
+                m_MenuRegistry.MenuItems.Where(candidateItem => candidateItem.Group.MenuTab.Name == name).ToList();
 
             List<ItemsControl> items = new List<ItemsControl>();
 
-            foreach(IMenuItem item in toolBarItems) {
+            foreach(IMenuItem item in menuItems) {
                 ICommandDescriptor commandDescriptor = null;
                 string groupName = item.Group.Name;
                 // The group is looked up by name in the registry, so its position comes from the
                 // registered group rather than item.Group.
-                IMenuItemGroup group = m_menuRegistry.MenuItemGroups[groupName];
+                IMenuItemGroup group = m_MenuRegistry.MenuItemGroups[groupName];
 
                 // Items without a command name get a null descriptor, which the factory receives
                 // as is.

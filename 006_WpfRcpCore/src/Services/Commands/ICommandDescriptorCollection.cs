@@ -16,7 +16,7 @@ namespace WpfRcp.Core.Services.Commands
         /// Adds the specified item to the end of the collection.
         /// </summary>
         /// <param name="item">The item.</param>
-        void Add(ICommandDescriptor category);
+        void Add(ICommandDescriptor item);
 
         /// <summary>
         /// Determines whether the current collection has an item of the specified name.

@@ -30,14 +30,14 @@ namespace WpfRcp.Core.Threading.Internal
                 {
                     if (args.Length > 1)
                     {
-                        object[] args2 = new object[args.Length - 1];
+                        object[] remainingArgs = new object[args.Length - 1];
                         for (int i = 1; i < args.Length; i++)
                         {
-                            args2[i - 1] = args[i];
+                            remainingArgs[i - 1] = args[i];
                         }
 
                         // otherwise dispatch via dispatcher
-                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, del, args[0], args2);
+                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, del, args[0], remainingArgs);
                     }
                     else
                     {

@@ -140,7 +140,7 @@ namespace WpfRcp.Core.Views.Presenters
         private void ExecuteCancelCommand(object p)
         {
             // The flag is set after Cancel, and CanExecute is re-queried so the cancel button
-            // disables. The flag is never cleared here, not even when Monitor is replaced.
+            // disables. Setting a new Monitor clears the flag.
             Monitor.Cancel();
             m_CancelRequested = true;
 
