@@ -51,7 +51,7 @@ namespace AvalonDockControls.Controls
             get { return AvalonDock.ManagedContent.TitleProperty; }
         }
 
-                #region ITabMenuItem Interface implementation
+        #region ITabMenuItem Interface implementation
                 
         /// <summary>
         /// Forwards explicitly so callers holding only the interface still trigger a layout pass.
@@ -67,6 +67,6 @@ namespace AvalonDockControls.Controls
             set { Tag = value; }
         }
 
-                #endregion
+        #endregion
     }
 }

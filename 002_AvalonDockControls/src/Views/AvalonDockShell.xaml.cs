@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using WpfRcp.Controls;
+using WpfRcp.Core.Globals;
 using WpfRcp.Core.Views;
 using WpfRcp.Core.Views.Presenters;
 using WpfRcp.Helpers;
@@ -189,11 +190,11 @@ namespace AvalonDockControls.Views
         {
             switch (regionName)
             {
-                case "DocumentRegion":
+                case RegionNames.DocumentRegion:
                     return new Controls.DocumentContentTabMenuItem();
-                case "SidePanelRegion":
+                case RegionNames.SidePanelRegion:
                     return new Controls.DockableContentTabMenuItem();
-                case "BottomRegion":
+                case RegionNames.BottomRegion:
                     var bottomRegionTab = new TabMenuItem();
                     // Bottom tabs sit in the plain TabMenu rather than AvalonDock, so detaching is
                     // enabled here with a 3-pixel margin when detached.
