@@ -28,10 +28,10 @@ namespace WpfRcp.Controllers
         /// </summary>
         public bool VerifyStoryboards(IShell shell)
         {
-            var s = (Window) shell;
-            var intro = (Storyboard) s.Resources["Intro"];
-            var headerAppeared = (Storyboard) s.Resources["HeaderAppeared"];
-            var headerGone = (Storyboard) s.Resources["HeaderGone"];
+            var window = (Window) shell;
+            var intro = (Storyboard) window.Resources["Intro"];
+            var headerAppeared = (Storyboard) window.Resources["HeaderAppeared"];
+            var headerGone = (Storyboard) window.Resources["HeaderGone"];
 
             return intro != null && headerAppeared != null && headerGone != null;
         }
@@ -46,13 +46,11 @@ namespace WpfRcp.Controllers
             {
                 m_FirstAnimation = false;
 
-                EventHandler handler = null;
-
                 var storyboard = (Storyboard) window.Resources["Intro"];
                 // If the header starts hidden, it is hidden only after the intro completes, so the
                 // two storyboards never compete.
                 if (!m_Settings.IsHeaderVisible)
-                    storyboard.Completed += handler =
+                    storyboard.Completed +=
                                             (sender, args) => window.BeginStoryboard((Storyboard) window.Resources["HeaderGone"]);
 
                 window.BeginStoryboard(storyboard);

@@ -72,9 +72,9 @@ namespace WpfRcp.Startup
             this.Shutdown();
         }
 
-        void IApplication.Shutdown(int e)
+        void IApplication.Shutdown(int code)
         {
-            this.Shutdown(e);
+            this.Shutdown(code);
         }
 
         ShutdownMode IApplication.ShutdownMode

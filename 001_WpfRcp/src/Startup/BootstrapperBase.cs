@@ -196,10 +196,10 @@ namespace WpfRcp.Startup
             // factories that resolve the presentation model and take its View only when the region
             // is filled.
             IRegionManager regionManager = Container.Resolve<IRegionManager>();
-            regionManager.RegisterViewWithRegion("OptionsRegion", typeof(ICommonOptionsView));
-            regionManager.RegisterViewWithRegion("OptionsRegion", typeof(IThreadingOptionsView));
-            regionManager.RegisterViewWithRegion("LogRegion", () => Container.Resolve<LoggerViewPresentationModel>().View);
-            regionManager.RegisterViewWithRegion("LogRegion", () => Container.Resolve<JobsViewPresentationModel>().View);
+            regionManager.RegisterViewWithRegion(RegionNames.OptionsRegion, typeof(ICommonOptionsView));
+            regionManager.RegisterViewWithRegion(RegionNames.OptionsRegion, typeof(IThreadingOptionsView));
+            regionManager.RegisterViewWithRegion(RegionNames.LogRegion, () => Container.Resolve<LoggerViewPresentationModel>().View);
+            regionManager.RegisterViewWithRegion(RegionNames.LogRegion, () => Container.Resolve<JobsViewPresentationModel>().View);
         }
 
         /// <summary>
@@ -284,9 +284,9 @@ namespace WpfRcp.Startup
             if (typeLoadException != null)
             {
                 HandleExceptionCore(exception, exceptionManager);
-                foreach (Exception exl in typeLoadException.LoaderExceptions)
+                foreach (Exception loaderException in typeLoadException.LoaderExceptions)
                 {
-                    HandleExceptionCore(exl, exceptionManager);
+                    HandleExceptionCore(loaderException, exceptionManager);
                 }
 
                 if (typeLoadException.Types != null && typeLoadException.Types.Length > 0)

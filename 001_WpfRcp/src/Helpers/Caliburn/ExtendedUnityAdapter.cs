@@ -26,9 +26,9 @@ namespace WpfRcp.Helpers.Caliburn
             if (instance != null)
                 yield return instance;
 
-            foreach (object obj2 in base.DoGetAllInstances(serviceType))
+            foreach (object registeredInstance in base.DoGetAllInstances(serviceType))
             {
-                yield return obj2;
+                yield return registeredInstance;
             }
         }
     }

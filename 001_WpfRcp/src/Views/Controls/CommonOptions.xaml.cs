@@ -51,14 +51,13 @@ namespace WpfRcp.Views.Controls
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            double doubValue = (double) value;
-            return Math.Log(doubValue, 2);
+            double scale = (double) value;
+            return Math.Log(scale, 2);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            double convertBackValue = Math.Pow(2, (double) value);
-            return convertBackValue;
+            return Math.Pow(2, (double) value);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace WpfRcp.Views.Presenters
             SetupButtons(MessageBoxViewButtons.OK);
             View.SetImage(InfoIcon);
         }
-	#endregion
+        #endregion
 
         #region --- Constants ---
         //find more here http://msdn.microsoft.com/en-us/library/ms997619.aspx
