@@ -20,7 +20,7 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
         /// The last file chosen; it stays after a dialog is cancelled, so a later display shows
         /// that file again.
         /// </summary>
-        private string m_fileName;
+        private string m_FileName;
 
         /// <summary>
         /// Command for opening a file
@@ -40,10 +40,10 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
         /// </summary>
         public string FileName
         {
-            get { return m_fileName; }
+            get { return m_FileName; }
             private set
             {
-                m_fileName = value;
+                m_FileName = value;
                 // Lets the bound view show the chosen file name.
                 OnPropertyChanged("FileName");
             }

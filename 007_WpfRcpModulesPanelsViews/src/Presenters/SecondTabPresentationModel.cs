@@ -14,9 +14,9 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
 
 
         private readonly IContainerFacade m_Container;
-        private string m_fileName;
-        private string m_firstName;
-        private string m_lastName;
+        private string m_FileName;
+        private string m_FirstName;
+        private string m_LastName;
 
 
         /// <summary>
@@ -29,10 +29,10 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
         /// </summary>
         public string FileName
         {
-            get { return m_fileName; }
+            get { return m_FileName; }
             set
             {
-                m_fileName = value;
+                m_FileName = value;
                 OnPropertyChanged("FileName");
             }
         }
@@ -41,10 +41,10 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
         /// </summary>
         public string FirstName
         {
-            get { return m_firstName; }
+            get { return m_FirstName; }
             set
             {
-                m_firstName = value;
+                m_FirstName = value;
                 OnPropertyChanged("FirstName");
             }
         }
@@ -53,10 +53,10 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
         /// </summary>
         public string LastName
         {
-            get { return m_lastName; }
+            get { return m_LastName; }
             set
             {
-                m_lastName = value;
+                m_LastName = value;
                 OnPropertyChanged("LastName");
             }
         }

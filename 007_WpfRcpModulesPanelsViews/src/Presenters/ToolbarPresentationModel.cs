@@ -15,12 +15,12 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
     {
 
         private readonly IContainerFacade m_Container;
-        private FirstTabPresentationModel m_model;
+        private FirstTabPresentationModel m_Model;
         /// <summary>
         /// Shared between the worker thread and the job's Cancelled handler; it is the only stop
         /// signal that Wait checks.
         /// </summary>
-        private bool CanStop = false;
+        private bool m_StopRequested = false;
 
 
         public DelegateCommand<object> OpenAndDisplayFileCommand { get; set; }
@@ -38,11 +38,11 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
         {
             View = toolbarView;
             View.Model = this;
-            m_model = model;
+            m_Model = model;
             m_Container = container;
             // Shares the first tab's command so the toolbar button acts the same as the menu
             // entries.
-            OpenAndDisplayFileCommand = m_model.OpenAndDisplayFileCommand;
+            OpenAndDisplayFileCommand = m_Model.OpenAndDisplayFileCommand;
             WaitCommand = new DelegateCommand<object>(ExecuteWaitCommand);
         }
 
@@ -55,11 +55,11 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
             for (int i = 0; i < 20; i++)
             {
                 Thread.Sleep(1000);
-                if (CanStop)
+                if (m_StopRequested)
                     break;
             }
             // Reset so the next run starts without a pending stop.
-            CanStop = false;
+            m_StopRequested = false;
         }
 
         private void ExecuteWaitCommand(object p)
@@ -69,9 +69,9 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
             IShell shell = m_Container.Resolve<IShell>();
             // The progress dialog is owned by the shell so it stays on top of the main window.
             view.OwnerView = shell;
-            var statusmanager = m_Container.Resolve<IStatusManager>();
+            var statusManager = m_Container.Resolve<IStatusManager>();
             // The status monitor sends the job's progress and cancellation to the dialog.
-            statusmanager.CreateSimpleStatusMonitor(Properties.Resources.WaitJobName, job, view);
+            statusManager.CreateSimpleStatusMonitor(Properties.Resources.WaitJobName, job, view);
             job.Error += ((s, e) =>
             {
                 var messageBox = m_Container.Resolve<IMessageBox>();
@@ -85,7 +85,7 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
             job.Cancelled += ((s, e) =>
             {
                 // The flag tells the still running Wait loop to end.
-                this.CanStop = true;
+                this.m_StopRequested = true;
                 this.ShowJobEnd();
             });
             // The job has to start before ShowDialog, because ShowDialog blocks until the dialog
@@ -100,7 +100,7 @@ namespace WpfRcp.Modules.Panels.Views.Presenters
             messageBox.Show(Properties.Resources.JobEnded, Properties.Resources.JobEnded, 
                 MessageBoxViewButtons.OK, MessageBoxViewIcons.Information);
             // The flag is cleared when the job ends so a later run is not stopped early.
-            this.CanStop = false;
+            this.m_StopRequested = false;
         }
     }
 }

@@ -4,6 +4,7 @@ using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
 using WpfRcp.Core;
 using WpfRcp.Core.Common;
+using WpfRcp.Core.Globals;
 using WpfRcp.Core.Services;
 using WpfRcp.Modules.Panels.Views;
 using WpfRcp.Modules.Panels.Views.Controls;
@@ -22,7 +23,7 @@ namespace WpfRcp.Modules.Panels
     {
         private readonly IRegionManager m_RegionManager;
         private readonly IActionRegistry m_ActionRegistry;
-        private readonly IMenuRegistry m_menuRegistry;
+        private readonly IMenuRegistry m_MenuRegistry;
         private readonly IWorkbenchService m_WorkbenchService;
 
 
@@ -31,7 +32,7 @@ namespace WpfRcp.Modules.Panels
         {
             m_RegionManager = regionManager;
             m_ActionRegistry = actionRegistry;
-            m_menuRegistry = menuRegistry;
+            m_MenuRegistry = menuRegistry;
             m_WorkbenchService = workbenchService;
         }
 
@@ -39,7 +40,7 @@ namespace WpfRcp.Modules.Panels
         {
             // The toolbar view is created lazily by the region manager; because the presenter is a
             // singleton, every resolve returns the same view.
-            m_RegionManager.RegisterViewWithRegion("ToolbarRegion",
+            m_RegionManager.RegisterViewWithRegion(RegionNames.ToolbarRegion,
                              delegate { return Container.Resolve<ToolbarPresentationModel>().View; });
         }
 
@@ -67,13 +68,13 @@ namespace WpfRcp.Modules.Panels
             
             // Resolving here builds the singletons, so all registrations above must be in place
             // before these calls.
-            FirstTabPresentationModel model1 = Container.Resolve<FirstTabPresentationModel>();
-            SecondTabPresentationModel model2 = Container.Resolve<SecondTabPresentationModel>();
-            AttachViews2FirstTab(model1);
-            AttachViews2SecondTab(model2);
-            // AttachMenus needs model1's OpenAndDisplayFileCommand, so it must run after the first
+            FirstTabPresentationModel firstTabModel = Container.Resolve<FirstTabPresentationModel>();
+            SecondTabPresentationModel secondTabModel = Container.Resolve<SecondTabPresentationModel>();
+            AttachViews2FirstTab(firstTabModel);
+            AttachViews2SecondTab(secondTabModel);
+            // AttachMenus needs firstTabModel's OpenAndDisplayFileCommand, so it must run after the first
             // tab presenter exists.
-            AttachMenus(model1);
+            AttachMenus(firstTabModel);
             PopulateRegions();
         }
 
@@ -139,18 +140,18 @@ namespace WpfRcp.Modules.Panels
 
             // Every menu item below points to the "OpenFile" command id registered above, so they
             // all run the same command.
-            IMenuItemGroup menuGroup = m_menuRegistry.RegisterMenuItemGroup("FileManagement", "File");
+            IMenuItemGroup menuGroup = m_MenuRegistry.RegisterMenuItemGroup("FileManagement", "File");
             menuGroup.Text = Properties.Resources.MenuGroupFileManagement;
 
             // Items in a group are ordered by position, so "OpenFile2" at 5 shows before
             // "OpenFile" at 10.
-            m_menuRegistry.RegisterMenuItem("OpenFile", "FileManagement", "OpenFile")
+            m_MenuRegistry.RegisterMenuItem("OpenFile", "FileManagement", "OpenFile")
                                             .SetPosition(10)
                                             .SetText(Properties.Resources.OpenFileMenuItem);
 
 
             //Create a second menu item for the same command
-            m_menuRegistry.RegisterMenuItem("OpenFile2", "FileManagement", "OpenFile")
+            m_MenuRegistry.RegisterMenuItem("OpenFile2", "FileManagement", "OpenFile")
                 .SetPosition(5)
                 .SetText(Properties.Resources.OpenFileMenuItem + " 2");
 
@@ -161,19 +162,19 @@ namespace WpfRcp.Modules.Panels
             //Create a submenu:
 
 
-            menuGroup = m_menuRegistry.RegisterMenuItemGroup("SubFileManagement", "File");
+            menuGroup = m_MenuRegistry.RegisterMenuItemGroup("SubFileManagement", "File");
 
             // Reusing menuGroup is fine: the first group has already been set up through the
             // registry.
             menuGroup.Text = Properties.Resources.SubMenuGroupFileManagement;
 
-            m_menuRegistry.RegisterMenuItem("OpenFile3", "SubFileManagement", "OpenFile")
+            m_MenuRegistry.RegisterMenuItem("OpenFile3", "SubFileManagement", "OpenFile")
                                             .SetPosition(10)
                                             .SetText(Properties.Resources.OpenFileMenuItem + " 3");
 
 
 
-            m_menuRegistry.RegisterMenuItem("OpenFile4", "SubFileManagement", "OpenFile")
+            m_MenuRegistry.RegisterMenuItem("OpenFile4", "SubFileManagement", "OpenFile")
                                .SetPosition(20)
                                .SetText(Properties.Resources.OpenFileMenuItem + " 4");
 
@@ -184,22 +185,22 @@ namespace WpfRcp.Modules.Panels
 
             //Create a new Menu Tab with category NewCategory
 
-            IMenuTab tab = m_menuRegistry.RegisterMenuTab("NewCategory").SetPosition(30);
+            IMenuTab tab = m_MenuRegistry.RegisterMenuTab("NewCategory").SetPosition(30);
             tab.Text = Properties.Resources.NewCategory;
 
 
             // Group id and tab id are both "NewCategory"; the group is put on the new tab by
             // passing that id.
-            menuGroup = m_menuRegistry.RegisterMenuItemGroup("NewCategory", "NewCategory");
+            menuGroup = m_MenuRegistry.RegisterMenuItemGroup("NewCategory", "NewCategory");
             menuGroup.Text = Properties.Resources.NewCategory;
 
-            m_menuRegistry.RegisterMenuItem("OpenFile5", "NewCategory", "OpenFile")
+            m_MenuRegistry.RegisterMenuItem("OpenFile5", "NewCategory", "OpenFile")
                                             .SetPosition(10)
                                             .SetText(Properties.Resources.OpenFileMenuItem);
 
 
             //Create a second menu item for the same command
-            m_menuRegistry.RegisterMenuItem("OpenFile6", "NewCategory", "OpenFile")
+            m_MenuRegistry.RegisterMenuItem("OpenFile6", "NewCategory", "OpenFile")
                 .SetPosition(5)
                 .SetText(Properties.Resources.OpenFileMenuItem + " 2");
 
