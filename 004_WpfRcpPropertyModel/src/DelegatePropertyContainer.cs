@@ -44,22 +44,22 @@ namespace WpfRcp.PropertyModel
         {
             // Throws InvalidCastException if the created container does not implement
             // IDynamicPropertyRegistry.
-            return ((IDynamicPropertyRegistry)m_Container).RegisterDynamic(name, propertyType);
+            return m_Container.RegisterDynamic(name, propertyType);
         }
         
         public MetaProperty RegisterDynamic(string name, Type propertyType, PropertyMetadata metadata)
         {
-            return ((IDynamicPropertyRegistry)m_Container).RegisterDynamic(name, propertyType, metadata);
+            return m_Container.RegisterDynamic(name, propertyType, metadata);
         }
         
         public void UnregisterDynamic(MetaProperty metaProperty)
         {
-            ((IDynamicPropertyRegistry)m_Container).UnregisterDynamic(metaProperty);
+            m_Container.UnregisterDynamic(metaProperty);
         }
         
         public void UnregisterDynamic(string name)
         {
-            ((IDynamicPropertyRegistry)m_Container).UnregisterDynamic(name);
+            m_Container.UnregisterDynamic(name);
         }
         
         public MetaPropertyCollection GetDynamicProperties()

@@ -39,7 +39,7 @@ namespace WpfRcp.PropertyModel
                         // missing; this requires the target to implement IDynamicPropertyRegistry.
                         var targetProperty = target.GetProperty(metaProperty.Name);
                         if (targetProperty == null)
-                            targetProperty = ((IDynamicPropertyRegistry)target).RegisterDynamic(metaProperty.Name,
+                            targetProperty = target.RegisterDynamic(metaProperty.Name,
                                 metaProperty.PropertyType, metaProperty.GetMetadata(source.GetType()));
                         target.SetValue(targetProperty, value);
                         break;
@@ -79,7 +79,7 @@ namespace WpfRcp.PropertyModel
                         // hold separate instances; attached ones are compared as the same shared
                         // instance.
                         if (sourceProperties.Find(sourceMetaProperty => sourceMetaProperty.Name == targetMetaProperty.Name) == null)
-                            ((IDynamicPropertyRegistry)target).UnregisterDynamic(metaProperty);
+                            target.UnregisterDynamic(metaProperty);
                         break;
                     case MetaPropertyKind.Attached:
                         if (!sourceProperties.Contains(metaProperty))
