@@ -302,7 +302,7 @@ namespace WpfRcp.Startup
 
                     if (logger != null)
                     {
-                        ((ILoggerFacade)logger).Log(
+                        logger.Log(
                                 "Loaded types:\n" + builder,
                                 Category.Debug,
                                 Priority.High
@@ -463,7 +463,7 @@ namespace WpfRcp.Startup
             IApplicationSettings applicationSettings = Container.Resolve<IApplicationSettings>();
             ILoggerService loggerService = Container.Resolve<ILoggerService>();
 
-            ((ILoggerFacade)loggerService).Log("Creating shell.", Category.Debug, Priority.Low);
+            loggerService.Log("Creating shell.", Category.Debug, Priority.Low);
 
             // With NoSplash, CreateShell never closed the fast splash, so it is closed here.
             // Otherwise the full splash is still open and is closed here.
